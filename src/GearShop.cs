@@ -74,11 +74,11 @@ public class GearShop : MonoBehaviour {
 	/// </summary>
 	public void Unlock (int id) {
 		foreach (GearItem item in gearItems) {
-			
+			if (item.id == id) {
 				item.unlocked = true;
 				PlayerPrefs.SetInt ("gear_item_" + id, 1);
 				break;
-			
+			}
 		}
 	}
 }

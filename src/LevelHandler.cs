@@ -90,6 +90,7 @@ public class LevelHandler : MonoBehaviour
 		shotControl.ballSettled = new ShotController.SettledDelegate( OnBallSettled );
 		onLevelCompleted = new LevelCompletedDelegated( OnLevelCompleted );
 		shotControl.onBallAiming	=	new ShotController.BallAimingDelegate( OnBallAimed );
+		shotControl.rayCamera = cameraTrack.camera;
 	}
 
 	/// <summary>
@@ -192,7 +193,7 @@ public class LevelHandler : MonoBehaviour
 		Debug.Log ("Collectable Stars: "+ activeLevel.collectableStars.Count);
 		foreach( Star s in activeLevel.collectableStars ) 
 		{
-			s.starCollected = new Star.StarCollectedDelegate(OnStarCollected);
+			s.starCollected += new Star.StarCollectedDelegate(OnStarCollected);
 		}
 		
 		// setup trigger points
@@ -258,6 +259,7 @@ public class LevelHandler : MonoBehaviour
 		setPlayerAnim("Idle");
 		//update scores
 	 	currentBonusScore = activeLevel.bonusTotal;
+		IngameInterfaceScript.UpdateBonus(currentBonusScore);
 
 		IngameInterfaceScript.score.Text = activeLevel.score.ToString();
 	}
@@ -443,6 +445,7 @@ public class LevelHandler : MonoBehaviour
 			{
 				currentBonusScore = 0;
 			}
+			IngameInterfaceScript.UpdateBonus(currentBonusScore);
 		}
 	}
 	
