@@ -19,6 +19,12 @@ public class GameHost
 		this.output = output;
 		Debug.output = output;
 		Engine.Reset();
+		// A fresh start of the program: the billing plug-in's listeners from an earlier run are gone.
+		IABAndroidManager.billingSupportedEvent = null;
+		IABAndroidManager.purchaseSignatureVerifiedEvent = null;
+		IABAndroidManager.purchaseSucceededEvent = null;
+		IABAndroidManager.purchaseFailedEvent = null;
+		IABAndroidManager.purchaseCancelledEvent = null;
 		PlayerPrefs.Load(prefsFile);
 		Scenes.Register(Path.Combine(AppContext.BaseDirectory, "art"));
 		Engine.LoadScene("Preloader");
