@@ -85,17 +85,21 @@ static class Scenes
 		return panel;
 	}
 
-	static UIScrollList List(GameObject panel)
+	/// <summary>
+	/// A list screen's panel, its scroll list (List/Mover) and scroll bar, wired by field name as
+	/// the inspector does.
+	/// </summary>
+	static void ListScreen(MonoBehaviour screen, GameObject item)
 	{
+		GameObject panel = screen.gameObject;
 		GameObject list = Obj("List", panel);
 		Obj("Mover", list);
-		return list.AddComponent<UIScrollList>();
-	}
-
-	static Transform[] ScrollBar(GameObject panel)
-	{
 		GameObject bar = Obj("ScrollBar", panel, 400, 0);
-		return new[] { Obj("Min", bar, 0, 200).transform, Obj("Max", bar, 0, -200).transform, Obj("Nib", bar).transform };
+		object[] values = { panel.GetComponent<UIPanel>(), list.AddComponent<UIScrollList>(), item,
+			Obj("Min", bar, 0, 200).transform, Obj("Max", bar, 0, -200).transform, Obj("Nib", bar).transform };
+		string[] fields = { "panel", "list", "item", "scrollExtentMin", "scrollExtentMax", "scrollNib" };
+		for (int i = 0; i < fields.Length; i++)
+			screen.GetType().GetField(fields[i]).SetValue(screen, values[i]);
 	}
 
 	static void BuildPreloader()
@@ -189,16 +193,10 @@ static class Scenes
 		UIMissionSelect missions = missionPanel.AddComponent<UIMissionSelect>();
 		missions.CharSelectScreen = characterPanel;
 		missions.SelectVOs = new[] { Make<AudioSource>("SelectVO", missionPanel) };
-		missions.panel = missionPanel.GetComponent<UIPanel>();
-		missions.list = List(missionPanel);
-		missions.item = Engine.Prefab(() => ListItem("MissionItem", "Medal", "CompletedLabel", "StarsLabel", "Challenge#", "control_text", "Description"));
+		ListScreen(missions, Engine.Prefab(() => ListItem("MissionItem", "Medal", "CompletedLabel", "StarsLabel", "Challenge#", "control_text", "Description")));
 		missions.LevelsToShow = 3;
 		missions.levelOrder = new[] { 1, 2, 3 };
 		missions.levelDescriptions = new[] { "Sink it from the start", "Ride the cannon", "Shoot in the dark" };
-		Transform[] bar = ScrollBar(missionPanel);
-		missions.scrollExtentMin = bar[0];
-		missions.scrollExtentMax = bar[1];
-		missions.scrollNib = bar[2];
 		Button("BackBtn", missionPanel, missions, "OnBackToMainMenu");
 
 		// In-game HUD, with the level intro that a tap dismisses
@@ -252,17 +250,11 @@ static class Scenes
 		// Gear shop: shop/List/Mover/GearItem/Button
 		UIGearShop shop = shopPanel.AddComponent<UIGearShop>();
 		shop.levelHandlerScript = handler;
-		shop.panel = shopPanel.GetComponent<UIPanel>();
-		shop.list = List(shopPanel);
-		shop.item = Engine.Prefab(GearItem);
+		ListScreen(shop, Engine.Prefab(GearItem));
 		shop.itemsIAP = new List<string> { "ball_classic", "ball_fire", "ball_gold" };
 		shop.itemsName = Balls;
 		shop.itemsBought = new bool[Balls.Length];
 		shop.BillingPublicKey = "none";
-		bar = ScrollBar(shopPanel);
-		shop.scrollExtentMin = bar[0];
-		shop.scrollExtentMax = bar[1];
-		shop.scrollNib = bar[2];
 		Button("BackBtn", shopPanel, shop, "OnBackToMainMenu");
 
 		// Achievements
@@ -271,31 +263,19 @@ static class Scenes
 		achievements.achTitle = new[] { "Level Complete", "Reached 5", "Bronze 5", "All Gold" };
 		achievements.achPreDesc = new[] { "Complete a level", "Reach level 5", "Earn 5 bronze medals", "Earn gold in every level" };
 		achievements.achPostDesc = new[] { "You completed a level", "You reached level 5", "You earned 5 bronze medals", "Gold in every level" };
-		achievements.panel = achievementsPanel.GetComponent<UIPanel>();
-		achievements.list = List(achievementsPanel);
-		achievements.item = Engine.Prefab(() => ListItem("AchievementItem", "Medal", "CompletedLabel", "Name", "Description"));
-		bar = ScrollBar(achievementsPanel);
-		achievements.scrollExtentMin = bar[0];
-		achievements.scrollExtentMax = bar[1];
-		achievements.scrollNib = bar[2];
+		ListScreen(achievements, Engine.Prefab(() => ListItem("AchievementItem", "Medal", "CompletedLabel", "Name", "Description")));
 		Button("BackBtn", achievementsPanel, achievements, "OnBackToMainMenu");
 
 		// Info
 		UIGameInfo info = infoPanel.AddComponent<UIGameInfo>();
-		info.panel = infoPanel.GetComponent<UIPanel>();
-		info.list = List(infoPanel);
-		info.item = Engine.Prefab(() =>
+		ListScreen(info, Engine.Prefab(() =>
 		{
 			GameObject item = Obj("InfoItem");
 			item.AddComponent<UIListItemContainer>();
 			Make<SpriteText>("Paragraph", item);
 			return item;
-		});
-		info.paragraphs = new[] { "Drag back from the ball to aim, let go to shoot.", "Collect the stars on the way for a bonus." };
-		bar = ScrollBar(infoPanel);
-		info.scrollExtentMin = bar[0];
-		info.scrollExtentMax = bar[1];
-		info.scrollNib = bar[2];
+		}));
+		info.paragraphs = new[] { "Drag from the ball to aim, let go to shoot.", "Collect the stars on the way for a bonus." };
 		Button("BackBtn", infoPanel, info, "OnBackToMainMenu");
 
 		// More links, with the promo image read from a local file
