@@ -171,7 +171,6 @@ public class GameHost
 		foreach (Component component in target.GetComponents<Component>().Where(c => !(c is Transform)))
 		{
 			var fields = component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
-				.Where(f => !f.IsDefined(typeof(HideInInspector), true) || f.Name == "ballObject")
 				.Select(f => f.Name + "=" + Format(f.GetValue(component)));
 			output.WriteLine("  " + component.GetType().Name + ": " + string.Join(", ", fields));
 		}
