@@ -59,7 +59,6 @@ namespace UnityEngine
 		public Collision(GameObject other) { gameObject = other; }
 
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 	}
 
@@ -186,16 +185,15 @@ namespace UnityEngine
 					using (HttpClient client = new HttpClient())
 						bytes = client.GetByteArrayAsync(uri).Result;
 				else
-					error = "no network here for " + url;
+					Debug.Log("WWW: no network here for " + url);
 			}
 			catch (Exception e)
 			{
-				error = e.Message;
+				Debug.Log("WWW: " + url + ": " + e.Message);
 			}
 		}
 
-		public byte[] bytes { get; private set; }
-		public string error { get; private set; }
+		readonly byte[] bytes;
 
 		public Texture2D texture
 		{

@@ -469,7 +469,6 @@ namespace UnityEngine
 
 		public static float timeScale = 1f;
 		public static float deltaTime { get; private set; }
-		public static float time { get { return (float)scaledTime; } }
 		public static float realtimeSinceStartup { get { return (float)realtime; } }
 		public static int frameCount { get; private set; }
 
