@@ -94,15 +94,20 @@ namespace UnityEngine
 		/// </summary>
 		public static GameObject Prefab(Func<GameObject> build)
 		{
+			GameObject root = Build(build, true);
+			root.builder = build;
+			return root;
+		}
+
+		/// <summary>
+		/// Runs a builder with messages held back, its objects made as prefab parts or in the scene.
+		/// </summary>
+		static GameObject Build(Func<GameObject> build, bool asPrefab)
+		{
 			bool wasPrefabMode = prefabMode;
-			prefabMode = true;
+			prefabMode = asPrefab;
 			building++;
-			try
-			{
-				GameObject root = build();
-				root.builder = build;
-				return root;
-			}
+			try { return build(); }
 			finally
 			{
 				building--;
@@ -114,16 +119,7 @@ namespace UnityEngine
 		{
 			if (prefab == null || prefab.builder == null)
 				throw new ArgumentException("Only prefabs can be instantiated here");
-			bool wasPrefabMode = prefabMode;
-			prefabMode = false;
-			building++;
-			GameObject copy;
-			try { copy = prefab.builder(); }
-			finally
-			{
-				building--;
-				prefabMode = wasPrefabMode;
-			}
+			GameObject copy = Build(prefab.builder, false);
 			copy.name = prefab.name + "(Clone)";
 			copy.builder = prefab.builder;
 			if (position.HasValue)
@@ -238,13 +234,7 @@ namespace UnityEngine
 			if (go == null)
 			{
 				Component c = (Component)obj;
-				MonoBehaviour b = c as MonoBehaviour;
-				if (b != null && b.awoken)
-				{
-					if (b.enabled && c.gameObject.activeInHierarchy)
-						Send(b, "OnDisable");
-					Send(b, "OnDestroy");
-				}
+				Retire(c, c.gameObject.activeInHierarchy);
 				c.destroyed = true;
 				c.gameObject.Detach(c);
 				routines.RemoveAll(r => ReferenceEquals(r.owner, c));
@@ -254,14 +244,7 @@ namespace UnityEngine
 			List<bool> wasActive = tree.ConvertAll(g => g.activeInHierarchy);
 			for (int i = 0; i < tree.Count; i++)
 				foreach (Component c in tree[i].components.ToArray())
-				{
-					MonoBehaviour b = c as MonoBehaviour;
-					if (b == null || !b.awoken)
-						continue;
-					if (b.enabled && wasActive[i])
-						Send(b, "OnDisable");
-					Send(b, "OnDestroy");
-				}
+					Retire(c, wasActive[i]);
 			foreach (GameObject g in tree)
 			{
 				MarkDestroyed(g);
@@ -271,11 +254,27 @@ namespace UnityEngine
 			go.transform.parent = null;
 		}
 
+		/// <summary>
+		/// A script that goes: OnDisable if it was running, then OnDestroy, for those that woke.
+		/// </summary>
+		static void Retire(Component component, bool wasActive)
+		{
+			MonoBehaviour b = component as MonoBehaviour;
+			if (b == null || !b.awoken)
+				return;
+			if (b.enabled && wasActive)
+				Send(b, "OnDisable");
+			Send(b, "OnDestroy");
+		}
+
 		internal static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject go in objects)
-				if (go.activeInHierarchy && go.GetComponent(type) != null)
-					return go.GetComponent(type);
+			{
+				Component found = go.activeInHierarchy ? go.GetComponent(type) : null;
+				if (found != null)
+					return found;
+			}
 			return null;
 		}
 
