@@ -32,12 +32,12 @@ public class GameHost
 
 	public void Frames(int count)
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < count && !Engine.Stopped; i++)
 			Engine.Step();
 	}
 
 	/// <summary>
-	/// Runs one command; false once the command is quit.
+	/// Runs one command; false once the game has quit.
 	/// </summary>
 	public bool Execute(string line)
 	{
@@ -95,12 +95,13 @@ public class GameHost
 				output.WriteLine(pair.Key + " = " + pair.Value);
 			break;
 		case "quit":
-			return false;
+			Engine.Quit();
+			break;
 		default:
 			output.WriteLine("? unknown command '" + verb + "'");
 			break;
 		}
-		return true;
+		return !Engine.Stopped;
 	}
 
 	static string Joined(string[] args) { return string.Join(" ", args); }
@@ -141,7 +142,8 @@ public class GameHost
 	void Tap(GameObject target)
 	{
 		UIControl control = target.GetComponent<UIControl>();
-		if (control == null || !target.activeInHierarchy)
+		UIButton button = control as UIButton;
+		if (control == null || !target.activeInHierarchy || (button != null && button.hidden))
 			output.WriteLine("(" + target.name + " is not a shown control)");
 		else
 			control.Tap();
@@ -172,7 +174,9 @@ public class GameHost
 		{
 			var fields = component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
 				.Select(f => f.Name + "=" + Format(f.GetValue(component)));
-			output.WriteLine("  " + component.GetType().Name + ": " + string.Join(", ", fields));
+			Behaviour behaviour = component as Behaviour;
+			string state = behaviour != null && !behaviour.enabled ? "(disabled) " : "";
+			output.WriteLine("  " + component.GetType().Name + ": " + state + string.Join(", ", fields));
 		}
 	}
 

@@ -12,5 +12,7 @@ static class Program
 		while ((line = Console.ReadLine()) != null && host.Execute(line))
 		{
 		}
+		// The end of input stops the game as quit does.
+		UnityEngine.Engine.Quit();
 	}
 }

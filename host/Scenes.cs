@@ -77,6 +77,14 @@ static class Scenes
 		return button;
 	}
 
+	/// <summary>
+	/// A radio button wired to send its own index to a script's method.
+	/// </summary>
+	static void Radio(string name, GameObject group, MonoBehaviour script, string method, int index)
+	{
+		Make<UIRadioBtn>(name, group).AddValueChangedDelegate(control => Engine.Send(script, method, index));
+	}
+
 	static GameObject Panel(GameObject manager, string name, bool shown)
 	{
 		GameObject panel = Obj(name, manager);
@@ -169,7 +177,7 @@ static class Scenes
 		tutorial.Text2 = Obj("Text2", tutorialPanel);
 		Button("BackBtn", tutorialPanel, tutorial, "OnBackToMainMenu");
 
-		// Character creation: the radio buttons pick, and their index is sent as a wired button does
+		// Character creation: each radio button sends its index to the creator
 		UICreateCharacter creator = characterPanel.AddComponent<UICreateCharacter>();
 		creator.levelHandlerScript = handler;
 		creator.MalePrefab = (GameObject)Resources.Load("3DPlayers/Male/Male-Idle");
@@ -178,14 +186,14 @@ static class Scenes
 		creator.PlayerPreviewBackground = Obj("PreviewBackground", characterPanel, -200, 0);
 		creator.TimeBetweenIdleAnims = 4;
 		GameObject genders = Obj("select_gender", characterPanel);
-		Make<UIRadioBtn>("maleBtn", genders);
-		Make<UIRadioBtn>("femaleBtn", genders);
+		Radio("maleBtn", genders, creator, "OnGenderClicked", 0);
+		Radio("femaleBtn", genders, creator, "OnGenderClicked", 1);
 		GameObject skins = Obj("select_skin", characterPanel);
 		GameObject hairs = Obj("selectHair", characterPanel);
 		for (int i = 0; i < 3; i++)
 		{
-			Make<UIRadioBtn>("skin" + i, skins);
-			Make<UIRadioBtn>("hair" + i, hairs);
+			Radio("skin" + i, skins, creator, "OnSkinColourClicked", i);
+			Radio("hair" + i, hairs, creator, "OnHairColourClicked", i);
 		}
 		Button("SaveBtn", characterPanel, creator, "OnSaveClicked");
 
@@ -205,6 +213,7 @@ static class Scenes
 		hud.score = Make<SpriteText>("Score", hudPanel);
 		hud.bonus = Make<SpriteText>("Bonus", hudPanel);
 		hud.lives = Make<SpriteText>("Lives", hudPanel);
+		hud.lives.Text = "2";
 		hud.livesRemaining = 2;
 		UIButton pauseButton = Button("PauseBtn", hudPanel, hud, "OnPauseButton");
 		UIButton intro = Button("LevelIntro", hudPanel, handler, "OnLevelIntroTap");
@@ -335,10 +344,12 @@ static class Scenes
 		for (int i = 0; i < Balls.Length; i++)
 			gear.gearItems.Add(new GearShop.GearItem { name = Balls[i], id = i + 1 });
 
-		GameObject playerTex = Obj("PlayerTex");
-		playerTex.AddComponent<Renderer>().material = new Material("player");
-		playerTex.AddComponent<PlayerTexBMP>();
-		playerTex.AddComponent<PlayerTexPNG>();
+		GameObject bmp = Obj("PlayerTexBMP");
+		bmp.AddComponent<Renderer>().material = new Material("player bmp");
+		bmp.AddComponent<PlayerTexBMP>();
+		GameObject png = Obj("PlayerTexPNG");
+		png.AddComponent<Renderer>().material = new Material("player png");
+		png.AddComponent<PlayerTexPNG>();
 	}
 
 	static GameObject ListItem(string name, string sprite, params string[] texts)
@@ -491,5 +502,8 @@ static class Scenes
 		popup.text.Text = "Use the cannon!";
 
 		Make<Rigidbody>("PathPreview", root, 0, 50).gameObject.AddComponent<PathPreview>();
+
+		// The hoop's carrier: the hoop is moved under it at load, and a score stops its Animation.
+		root.GetComponent<Level>().hoopParent = Make<Animation>("HoopCarrier", root, 900, 300).transform;
 	}
 }

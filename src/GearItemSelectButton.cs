@@ -39,9 +39,6 @@ public class GearItemSelectButton : MonoBehaviour {
 				}else{
 					Debug.Log ("Item not bought ");
 					b.SetToggleState("Normal");
-					// Reverts to the saved selection, because the toggle has already switched this
-					// row.
-					gearShopScript.Buttons[gearShopScript.selectedButton].SetToggleState("Selected");
 				}	
 				
 			}else{
@@ -50,6 +47,8 @@ public class GearItemSelectButton : MonoBehaviour {
 			
 			++i;
 		}
+		// Keeps the chosen row marked: the toggle has switched the tapped row, and the loop the others.
+		gearShopScript.Buttons[gearShopScript.selectedButton].SetToggleState("Selected");
 	}
 	
 	/// <summary>

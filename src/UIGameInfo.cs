@@ -22,7 +22,7 @@ public class UIGameInfo : MonoBehaviour
 		
 		Vector3 levelIndexTransition = new Vector3(10f, 0, -10f);
 		
-		void OnEnable(  )
+		void Awake(  )
 	{
 		if(tm == null)
 		{

@@ -60,7 +60,7 @@ public class UIGearShop : MonoBehaviour
 	IABAndroidManager.billingSupportedEvent += AndroidIAPReady;
 		IABAndroid.init (BillingPublicKey);
 		IABAndroid.enableLogging(true);
-		selectedButton = PlayerPrefs.GetInt("ChosenBall", -1);
+		selectedButton = System.Array.IndexOf(itemsName, PlayerPrefs.GetString("ChosenBall"));
 
 		//prepare the ui items on load
 		List<UIStateToggleBtn> ButtonsTemp = new List<UIStateToggleBtn>();

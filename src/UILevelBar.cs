@@ -6,7 +6,7 @@ public class UILevelBar : MonoBehaviour
     public SpriteText levelLabel;
     public SpriteText pointsLabel;
     private float originalLevelBarWidth, originalLevelBarHeight;
-    private int currentPoints = 0;
+    private int currentPoints = -1;
     public void Awake(){
         originalLevelBarWidth = levelFillBar.width;
         originalLevelBarHeight = levelFillBar.height;
@@ -35,5 +35,8 @@ public class UILevelBar : MonoBehaviour
             pointsLabel.Text = points.ToString();
         }
         
+        // Drawn again until LevelingSystem has computed the level from the saved points.
+        if(LevelingSystem.Instance.currentLevel > 0)
+            currentPoints = points;
     }
 }

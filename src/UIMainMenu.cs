@@ -107,14 +107,15 @@ public class UIMainMenu : MonoBehaviour {
 
 		RemoveExit();
 
+		bContextActive = false;
 		contextRoot.SetActiveRecursively(false);
 
 	}
 	
 	public void OnToggleContext()
 	{
-		// The flag and the object's active state are kept in step only through this toggle; the
-		// coroutine hides the root without clearing the flag.
+		// The flag and the object's active state are kept in step by this toggle and the
+		// coroutine that hides the root.
 		bContextActive = !bContextActive;
 		contextRoot.SetActiveRecursively(bContextActive);
 	}

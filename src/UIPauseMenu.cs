@@ -42,8 +42,8 @@ public class UIPauseMenu : MonoBehaviour {
 
 	void OnRestartButton()
 	{
-		lvlHandler.Restart();
 		lvlHandler.Unpause();
+		lvlHandler.Restart();
 	}
 	
 	void OnMainMenuButton()

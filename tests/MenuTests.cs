@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,7 @@ public class MenuTests
 	static Texture2D MainTex(string path) { return (Texture2D)Play.Get<Renderer>(path).material.properties["_MainTex"]; }
 
 	[Fact]
-	public void MainMenuMutesTogglesContextOpensInfoAndExits()
+	public void MainMenuMutesTogglesContextOpensInfoAndQuitsSavingPrefs()
 	{
 		using (Play play = new Play())
 		{
@@ -37,9 +38,19 @@ public class MenuTests
 			Assert.False(Play.Shown("MainMenuScreen"));
 			Assert.Equal("Drag from the ball to aim, let go to shoot.", Play.Text("InfoScreen/List/Mover/#0/Paragraph"));
 			Assert.Equal("Collect the stars on the way for a bonus.", Play.Text("InfoScreen/List/Mover/#1/Paragraph"));
-			play.Run("back");
-			Assert.True(Play.Shown("MainMenuScreen"));
-			Assert.Contains("Application.Quit", play.Run("tap MainMenuScreen/ContextBtn\ntap MainMenuScreen/ContextMenu/ExitBtn"));
+			play.Run("back\ntap MainMenuScreen/ContextBtn\ntap MainMenuScreen/ContextMenu/InfoBtn\nframes 1");
+			Assert.Equal(2, Play.Find("InfoScreen/List/Mover").transform.childCount);
+			Assert.Equal(10f, Play.Find("InfoScreen/List/Mover/#0/Paragraph").transform.position.x);
+			// The coroutine that hides the context menu on coming back also clears its flag.
+			play.Run("back\ntap MainMenuScreen/ContextBtn\ntap MainMenuScreen/MyGearBtn\nback\nframes 3\ntap MainMenuScreen/ContextBtn");
+			Assert.True(Play.Shown("MainMenuScreen/ContextMenu"));
+			// Exit stops the program at the end of that frame, writing what was not saved yet.
+			play.Run("send GearShop Unlock 2");
+			Assert.Contains("Application.Quit", play.Run("tap MainMenuScreen/ContextMenu/ExitBtn"));
+			Assert.Contains("int\tgear_item_2\t1", play.SavedFile);
+			int frame = Time.frameCount;
+			Assert.False(play.Host.Execute("frames 1"));
+			Assert.Equal(frame, Time.frameCount);
 		}
 	}
 
@@ -75,7 +86,7 @@ public class MenuTests
 			play.Run(ToCharacter);
 			Assert.True(Play.Shown("CreateCharacterScreen"));
 			Assert.True(Play.Shown("CreateCharacterScreen/PreviewBackground/Male-Idle(Clone)"));
-			play.Run("send CreateCharacterScreen OnGenderClicked 1\nsend CreateCharacterScreen OnSkinColourClicked 2\nsend CreateCharacterScreen OnHairColourClicked 1");
+			play.Run("tap CreateCharacterScreen/select_gender/femaleBtn\ntap CreateCharacterScreen/select_skin/skin2\ntap CreateCharacterScreen/selectHair/hair1");
 			Transform preview = Play.Find("CreateCharacterScreen/PreviewBackground").transform;
 			Assert.Equal(1, preview.childCount);
 			Assert.Equal("Female-Idle(Clone)", preview.GetChild(0).name);
@@ -170,6 +181,9 @@ public class MenuTests
 			Assert.Contains("string\tChosenBall\tGold", play.SavedFile);
 			Assert.Equal(1, Play.Get<UIStateToggleBtn>(Row("GearShopScreen", 2)).StateNum);
 			Assert.Equal(0, Play.Get<UIStateToggleBtn>(Row("GearShopScreen", 0)).StateNum);
+			// An unbought row before the chosen one: the chosen row stays marked.
+			play.Run("tap " + Row("GearShopScreen", 1));
+			Assert.Equal(new[] { 0, 0, 1 }, new[] { 0, 1, 2 }.Select(i => Play.Get<UIStateToggleBtn>(Row("GearShopScreen", i)).StateNum));
 			Assert.Contains("purchase of 'ball_fire' refused", play.Run("tap " + Row("GearShopScreen", 1, "/buy_item_Btn")));
 			Assert.Equal(1f, Play.Find(Row("GearShopScreen", 1, "/buy_item_Btn")).transform.localScale.x);
 			Assert.DoesNotContain("ball_fire-Bought", play.Run("prefs"));
@@ -205,6 +219,8 @@ public class MenuTests
 			play.Run(Started + "\ntap MainMenuScreen/MyGearBtn\nframes 1");
 			Assert.Equal(0f, Play.Find(Row("GearShopScreen", 1, "/buy_item_Btn")).transform.localScale.x);
 			Assert.Equal(0f, Play.Find(Row("GearShopScreen", 2, "/buy_item_Btn")).transform.localScale.x);
+			Assert.Equal(1, Play.Get<UIStateToggleBtn>(Row("GearShopScreen", 1)).StateNum);
+			Assert.Equal(0, Play.Get<UIStateToggleBtn>(Row("GearShopScreen", 0)).StateNum);
 		}
 	}
 
@@ -242,17 +258,19 @@ public class MenuTests
 	public void PointsAddUpAcrossLevelsOnTheLevelBar()
 	{
 		const string Score = Play.Throw + "\ncontact Hoop(Clone)\nseconds 2.1";
+		const string Intro = "\ntap InGameInterface/LevelIntro";
 		using (Play play = new Play())
 		{
 			play.Run(Play.StartLevel0 + Score);
 			Assert.Equal("30000", Play.Text("GameResultsScreen/Score"));
 			int first = PlayerPrefs.GetInt("LevellingPoints");
 			Assert.True(first >= 30000);
-			play.Run("tap GameResultsScreen/NextBtn\nframes 2\ntap InGameInterface/LevelIntro" + Score);
+			play.Run("tap GameResultsScreen/NextBtn\nframes 2" + Intro + Score);
 			Assert.Equal("30000", Play.Text("GameResultsScreen/Score"));
 			int total = PlayerPrefs.GetInt("LevellingPoints");
 			Assert.Equal(2 * first, total);
-			play.Run("tap GameResultsScreen/MainMenuBtn\nframes 2");
+			// The results screen hides its menu button after a win: the next level's pause menu leads back.
+			play.Run("tap GameResultsScreen/NextBtn\nframes 2" + Intro + "\nback\ntap PauseMenu/MainMenuBtn\nback\nframes 2");
 			Assert.True(Play.Shown("MainMenuScreen/LevelBar"));
 			Assert.Equal(total.ToString("N0", CultureInfo.InvariantCulture), Play.Text("MainMenuScreen/LevelBar/Points"));
 		}
@@ -261,7 +279,7 @@ public class MenuTests
 	[Fact]
 	public void LevelBarShowsLevelFromThresholdsAndGroupedPoints()
 	{
-		foreach (var c in new[] { new { points = 999, level = "1", text = "999" }, new { points = 1050, level = "1", text = "1,050" },
+		foreach (var c in new[] { new { points = 0, level = "1", text = "0" }, new { points = 999, level = "1", text = "999" }, new { points = 1050, level = "1", text = "1,050" },
 			new { points = 30000, level = "2", text = "30,000" }, new { points = 80000, level = "3", text = "80,000" },
 			new { points = 1002003, level = "10", text = "1,002,003" } })
 			using (Play play = new Play("int\\tLevellingPoints\\t" + c.points + "\n"))
@@ -269,8 +287,11 @@ public class MenuTests
 				play.Run(Started);
 				Assert.Equal(c.level, Play.Text("MainMenuScreen/LevelBar/Level"));
 				Assert.Equal(c.text, Play.Text("MainMenuScreen/LevelBar/Points"));
+				float fill = Play.Get<PackedSprite>("MainMenuScreen/LevelBar/Fill").width;
+				if (c.points == 0)
+					Assert.Equal(0f, fill);
 				if (c.points == 80000)
-					Assert.Equal(200f * 80000 / 120000, Play.Get<PackedSprite>("MainMenuScreen/LevelBar/Fill").width, 3);
+					Assert.Equal(200f * 80000 / 120000, fill, 3);
 			}
 	}
 
@@ -286,6 +307,8 @@ public class MenuTests
 			Assert.Equal(new[] { true, false, true }, gear.gearItems.ConvertAll(g => g.unlocked).ToArray());
 			Assert.Contains("gear_item_1 = 1", prefs);
 			Assert.DoesNotContain("gear_item_9", prefs);
+			play.Run("quit");
+			Assert.Contains("int\tgear_item_1\t1", play.SavedFile);
 		}
 	}
 
@@ -295,12 +318,10 @@ public class MenuTests
 		using (Play play = new Play())
 		{
 			play.Run(Started);
-			Assert.Equal(4, MainTex("PlayerTex").width);
-			Assert.Equal(4, MainTex("PlayerTex").height);
-			Object.Destroy(Play.Get<PlayerTexPNG>("PlayerTex"));
-			play.Run("frames 1\nsend PlayerTex Start");
-			Assert.Equal(2, MainTex("PlayerTex").width);
-			Assert.Equal(2, MainTex("PlayerTex").height);
+			Assert.Equal(2, MainTex("PlayerTexBMP").width);
+			Assert.Equal(2, MainTex("PlayerTexBMP").height);
+			Assert.Equal(4, MainTex("PlayerTexPNG").width);
+			Assert.Equal(4, MainTex("PlayerTexPNG").height);
 		}
 	}
 }

@@ -69,6 +69,7 @@ public class PlayTests
 			Assert.Equal("Fire", Play.Get<Renderer>("Male-Idle(Clone)/ball/ballmesh").material.name);
 			play.Run("seconds 1");
 			Assert.Equal("10000", Play.Text("InGameInterface/Bonus"));
+			Assert.Equal("2", Play.Text("InGameInterface/Lives"));
 			Assert.False(Play.Shown("ShotController"));
 
 			Assert.Contains("Dismissing level intro", play.Run(Intro + "\nseconds 1"));
@@ -135,6 +136,8 @@ public class PlayTests
 			Assert.True(HiddenButton("GameResultsScreen/NextBtn"));
 			Assert.False(HiddenButton("GameResultsScreen/MainMenuBtn"));
 			Assert.False(HiddenButton("GameResultsScreen/RestartFailBtn"));
+			Assert.Contains("(NextBtn is not a shown control)", play.Run("tap GameResultsScreen/NextBtn\nframes 2"));
+			Assert.False(Exists("level1(Clone)"));
 		}
 	}
 
@@ -266,12 +269,17 @@ public class PlayTests
 			play.Run("back");
 			Assert.True(Play.Shown("PauseMenu"));
 			Level before = Play.Get<Level>("level0(Clone)");
-			play.Run("tap PauseMenu/RestartBtn");
+			play.Run("tap PauseMenu/RestartBtn\nseconds 1");
 			Assert.True(Play.Shown("InGameInterface/LevelIntro"));
 			Assert.True(before == null);
 			Assert.Equal(1f, Time.timeScale);
+			// Restarted with the ball in flight: a fresh start, the bonus held and the new ball aimed.
+			Assert.Equal("10000", Play.Text("InGameInterface/Bonus"));
+			play.Run(Intro + "\ntouch began 480 320\ntouch moved 680 520");
+			Assert.Equal(ShotController.ShotState.Dragged, Shot.shotState);
+			Assert.Equal("2", Play.Text("InGameInterface/Lives"));
 
-			play.Run(Intro + "\nback\ntap PauseMenu/MainMenuBtn");
+			play.Run("touch ended 680 520\nback\ntap PauseMenu/MainMenuBtn");
 			Assert.True(Play.Shown("MissionSelect"));
 			Assert.False(Exists("level0(Clone)"));
 			Assert.Equal(1f, Time.timeScale);
@@ -284,6 +292,8 @@ public class PlayTests
 		using (Play play = new Play("int\\tlevel1_unlocked\\t1\n"))
 		{
 			play.Run(Row(1));
+			Assert.Equal("HoopCarrier", Play.Find("Hoop(Clone)").transform.parent.name);
+			At(900, 300, Pos("Hoop(Clone)"));
 			float text = Pos("TextPopup/Text").y;
 			play.Run("seconds 1");
 			Assert.True(Pos("TextPopup/Text").y > text);
@@ -329,6 +339,9 @@ public class PlayTests
 			Assert.Null(Ball.transform.parent);
 			Assert.True(Shot.EnableBallSettled);
 
+			// Scoring stops the carrier's Animation, so the hoop holds still.
+			play.Run("contact Hoop(Clone)");
+			Assert.False(Play.Get<Animation>("HoopCarrier").enabled);
 			Assert.Contains("Animation: LeverArm plays", play.Run("contact Lever"));
 			Assert.Equal(ePlungerStates.PS_SETTLED, Play.Get<Plunger_JH>("Door").m_State);
 			Assert.Contains("***** DOOR ACTIVATED *****", play.Run("seconds 1.3"));

@@ -27,6 +27,12 @@ namespace UnityEngine
 		static double fixedDebt;
 		static string nextScene;
 		static AsyncOperation nextSceneLoad;
+		internal static bool quitRequested;
+
+		/// <summary>
+		/// True once the program has quit; no frame runs after that.
+		/// </summary>
+		public static bool Stopped { get; private set; }
 
 		class Routine
 		{
@@ -49,6 +55,7 @@ namespace UnityEngine
 			routines.Clear();
 			scenes.Clear();
 			nextScene = null;
+			quitRequested = Stopped = false;
 			fixedDebt = 0;
 			Time.Reset();
 			Input.EndFrame();
@@ -407,6 +414,25 @@ namespace UnityEngine
 				nextSceneLoad.isDone = true;
 			}
 			Input.EndFrame();
+			if (quitRequested)
+				Quit();
+		}
+
+		/// <summary>
+		/// What Unity does at quit: OnApplicationQuit to the scripts of active objects, then
+		/// PlayerPrefs are written.
+		/// </summary>
+		public static void Quit()
+		{
+			if (Stopped)
+				return;
+			Stopped = true;
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
+							Send((MonoBehaviour)c, "OnApplicationQuit");
+			PlayerPrefs.Save();
 		}
 
 		static bool Runs(MonoBehaviour b)

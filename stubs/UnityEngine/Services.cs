@@ -106,7 +106,14 @@ namespace UnityEngine
 	{
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
-		public static void Quit() { Debug.Log("Application.Quit"); }
+		/// <summary>
+		/// The program stops at the end of this frame.
+		/// </summary>
+		public static void Quit()
+		{
+			Debug.Log("Application.Quit");
+			Engine.quitRequested = true;
+		}
 
 		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadLevelAsync(name); }
 	}
