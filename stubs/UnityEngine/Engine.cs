@@ -377,11 +377,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			Time.Advance(FixedStep);
-			List<MonoBehaviour> live = new List<MonoBehaviour>();
-			foreach (GameObject go in objects)
-				foreach (Component c in go.components)
-					if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
-						live.Add((MonoBehaviour)c);
+			List<MonoBehaviour> live = Awoken();
 			foreach (MonoBehaviour b in live)
 				if (!b.started && Runs(b))
 				{
@@ -427,12 +423,23 @@ namespace UnityEngine
 			if (Stopped)
 				return;
 			Stopped = true;
-			foreach (GameObject go in objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
-							Send((MonoBehaviour)c, "OnApplicationQuit");
+			foreach (MonoBehaviour b in Awoken())
+				if (b.gameObject.activeInHierarchy)
+					Send(b, "OnApplicationQuit");
 			PlayerPrefs.Save();
+		}
+
+		/// <summary>
+		/// The scene's scripts that have woken, in scene order.
+		/// </summary>
+		static List<MonoBehaviour> Awoken()
+		{
+			List<MonoBehaviour> awoken = new List<MonoBehaviour>();
+			foreach (GameObject go in objects)
+				foreach (Component c in go.components)
+					if (c is MonoBehaviour && ((MonoBehaviour)c).awoken)
+						awoken.Add((MonoBehaviour)c);
+			return awoken;
 		}
 
 		static bool Runs(MonoBehaviour b)
