@@ -36,7 +36,7 @@ public class Calmer : MonoBehaviour {
 	
 	public void OnTriggerStay( Collider other ) {
 		
-		if ( !isGrabbed )
+		if ( !isGrabbed || other.gameObject.tag != "Ball" )
 			return;
 		
 		// Release needs both steps in order: the carrier must first pass xDrop (xPassed), then the

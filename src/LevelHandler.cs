@@ -197,10 +197,10 @@ public class LevelHandler : MonoBehaviour
 		}
 		
 		// setup trigger points
+		triggerPoints.Clear();
 		TriggerPoint[] tpoints = activeLevel.GetComponentsInChildren<TriggerPoint>();
 		if (tpoints.Length > 0)
 		{
-			// Trigger points are added to the list on every load and earlier entries are kept.
 			triggerPoints.InsertRange(0, tpoints );
 			
 			foreach(TriggerPoint tp in triggerPoints)
@@ -539,8 +539,9 @@ Debug.Log ("Calling onLevelFailed( )");
 		
 		activeLevel.score += currentBonusScore;
 		Debug.Log ("Calling onLevelCompleted");
-		onLevelCompleted(activeLevel);
+		// Unlocks and saves once, before the listener shows the saved result.
 		OnLevelCompleted ( activeLevel );
+		onLevelCompleted(activeLevel);
 	}
 	
 	void OnTriggerPointTriggered(TriggerPoint tp)

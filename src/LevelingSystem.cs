@@ -63,6 +63,8 @@ public class LevelingSystem : MonoBehaviour {
 		PlayerPrefs.SetInt("LevellingPoints",currentPoints);
 		PlayerPrefs.Save();
 		
+		// At or past the last threshold no entry is above the total: the level is past the table.
+		currentLevel = pointsRequiredToLevel.Length;
 		for(int i = 0; i < pointsRequiredToLevel.Length; i++)
 		{
 			if(currentPoints < pointsRequiredToLevel[i])

@@ -394,10 +394,10 @@ public class ShotController : MonoBehaviour {
 					
 					slope.z = -0.1f;
 					
-					for ( i = 0; i < TrailElements; i++ ) {
+					for ( int j = 0; j < TrailElements; j++ ) {
 						
-						previewTrail[i].transform.position = lastPos;
-						previewTrail[i].SetActive( true );
+						previewTrail[j].transform.position = lastPos;
+						previewTrail[j].SetActive( true );
 						
 						// Dots past maxShotStrength stack at the last position instead of
 						// extending further.

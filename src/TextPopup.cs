@@ -13,11 +13,16 @@ public class TextPopup : MonoBehaviour {
 	
 	private Vector3 stPosition = Vector3.zero;
 	
+	void Start ()
+	{
+		stPosition = text.transform.position;
+	}
+	
 	public void Update ()
 	{
 		time += Time.deltaTime;
 		float timePercent = time / timeExist;
-		// stPosition stays at the zero vector, so the rise is measured from the world origin.
+		// The rise is measured from where the text stood at Start.
 		text.transform.position = stPosition + new Vector3(0,(floatUpwards *timePercent),0);
 		if(timePercent >= 1){
 			Destroy(gameObject);

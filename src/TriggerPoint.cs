@@ -16,6 +16,7 @@ public class TriggerPoint : MonoBehaviour {
 			return;
 		
 		if ( other.tag == "Ball" && onPointTriggered != null ) {
+			triggered = true;
 			onPointTriggered( this );
 		}
 		

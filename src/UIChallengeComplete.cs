@@ -61,7 +61,6 @@ public class UIChallengeComplete : MonoBehaviour
 	{
 		Debug.Log("UIChallengeComplete: OnLevelCompleted");
 		
-		lvl.SaveData();
 		lvlHandler.missionSelectScript.UpdateMissionSelectItems();
 		
 		highScoreText.Text=lvl.highScore.ToString();

@@ -36,6 +36,9 @@ public class UICreateCharacter : MonoBehaviour {
 		
 		void OnEnable()
 		{
+		// Saving destroys the preview, so a later visit builds it again.
+		if (PreviewModel == null)
+			CreateCharacter();
 		updateBall();
 		//select active playerprefs
 		SelectButtons();
@@ -109,8 +112,10 @@ if (PreviewModel != null)
 		}
 
 		levelHandlerScript.savePlayerPrefDetails();
-		//if this was invoked during the 2nd play, deactivate the tutorial screen
-		GameObject.Find("TutorialScreen").gameObject.active = false;
+		//if this was invoked during the 2nd play, deactivate the tutorial screen; Find sees it only while it is active
+		GameObject tutorialScreen = GameObject.Find("TutorialScreen");
+		if (tutorialScreen != null)
+			tutorialScreen.active = false;
         }
 
 

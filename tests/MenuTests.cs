@@ -92,12 +92,15 @@ public class MenuTests
 			Assert.Equal("Female-Idle(Clone)", preview.GetChild(0).name);
 			Assert.Equal(0.5f, Tint("Female-Idle(Clone)", 0).r);
 			Assert.Equal(0.4f, Tint("Female-Idle(Clone)", 1).g);
-			play.Run("tap CreateCharacterScreen/SaveBtn");
+			Assert.DoesNotContain("Error", play.Run("tap CreateCharacterScreen/SaveBtn"));
 			Assert.True(Play.Shown("MissionSelect"));
 			Assert.False(Play.Shown("CreateCharacterScreen"));
 			Assert.Contains("string\tChosenGender\tFemale", play.SavedFile);
 			Assert.Contains("int\tChosenSkin\t3", play.SavedFile);
 			Assert.Contains("int\tChosenHair\t2", play.SavedFile);
+			// Saving destroyed the preview: the screen builds it again when it comes back.
+			UIPanelManager.instance.BringIn("CreateCharacterScreen");
+			Assert.True(Play.Shown("CreateCharacterScreen/PreviewBackground/Female-Idle(Clone)"));
 		}
 	}
 
@@ -264,7 +267,7 @@ public class MenuTests
 			play.Run(Play.StartLevel0 + Score);
 			Assert.Equal("30000", Play.Text("GameResultsScreen/Score"));
 			int first = PlayerPrefs.GetInt("LevellingPoints");
-			Assert.True(first >= 30000);
+			Assert.Equal(30000, first);
 			play.Run("tap GameResultsScreen/NextBtn\nframes 2" + Intro + Score);
 			Assert.Equal("30000", Play.Text("GameResultsScreen/Score"));
 			int total = PlayerPrefs.GetInt("LevellingPoints");
@@ -281,7 +284,7 @@ public class MenuTests
 	{
 		foreach (var c in new[] { new { points = 0, level = "1", text = "0" }, new { points = 999, level = "1", text = "999" }, new { points = 1050, level = "1", text = "1,050" },
 			new { points = 30000, level = "2", text = "30,000" }, new { points = 80000, level = "3", text = "80,000" },
-			new { points = 1002003, level = "10", text = "1,002,003" } })
+			new { points = 1002003, level = "10", text = "1,002,003" }, new { points = 800000000, level = "100", text = "800,000,000" } })
 			using (Play play = new Play("int\\tLevellingPoints\\t" + c.points + "\n"))
 			{
 				play.Run(Started);

@@ -295,6 +295,7 @@ public class PlayTests
 			Assert.Equal("HoopCarrier", Play.Find("Hoop(Clone)").transform.parent.name);
 			At(900, 300, Pos("Hoop(Clone)"));
 			float text = Pos("TextPopup/Text").y;
+			Assert.InRange(text, 200f, 201f);
 			play.Run("seconds 1");
 			Assert.True(Pos("TextPopup/Text").y > text);
 			play.Run("seconds 1.1");
@@ -302,6 +303,7 @@ public class PlayTests
 
 			play.Run(Intro + Play.Throw);
 			Assert.Contains("Trigger Point!", play.Run("contact TriggerPoint"));
+			Assert.DoesNotContain("Trigger Point!", play.Run("contact TriggerPoint"));
 			float camera = Pos("Game Camera").x, layer = Pos("ParallaxLayer").x, near = Pos("ParallaxBackground/Near").x, backdrop = Pos("Backdrop").x;
 			play.Run("move Classic(Clone) 500 300\nframes 1");
 			float moved = Pos("Game Camera").x - camera;
@@ -334,6 +336,10 @@ public class PlayTests
 			play.Run("contact Calmer\nmove Calmer 700 100\ncontact Calmer stay");
 			Assert.Equal("Calmer", Ball.transform.parent.name);
 			At(700, 100, Ball.transform.position);
+			Assert.False(Shot.EnableBallSettled);
+			// Another collider in the trigger neither takes the ball's place nor lets it go.
+			Play.Get<Calmer>("Calmer").OnTriggerStay(Play.Get<Collider>("Water"));
+			Assert.Equal("Calmer", Ball.transform.parent.name);
 			Assert.False(Shot.EnableBallSettled);
 			Assert.Contains("EXIT", play.Run("move Calmer 550 100\ncontact Calmer stay"));
 			Assert.Null(Ball.transform.parent);
