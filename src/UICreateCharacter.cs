@@ -36,10 +36,11 @@ public class UICreateCharacter : MonoBehaviour {
 		
 		void OnEnable()
 		{
-		// Saving destroys the preview, so a later visit builds it again.
+		// Saving destroys the preview, so a later visit builds it again (CreateCharacter updates the ball too).
 		if (PreviewModel == null)
 			CreateCharacter();
-		updateBall();
+		else
+			updateBall();
 		//select active playerprefs
 		SelectButtons();
 		}
