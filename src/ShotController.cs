@@ -174,7 +174,7 @@ public class ShotController : MonoBehaviour {
 	public void ShowPreviousTrail() {
 		
 		// The previous trail is shown only after at least one try has been used on the level.
-		bool showX = levelHandlerScript.ActiveLevel.triesRemaining != levelHandlerScript.ActiveLevel.totalTries ? true : false;
+		bool showX = levelHandlerScript.ActiveLevel.triesRemaining != levelHandlerScript.ActiveLevel.totalTries;
 		
 		for ( int i = 0; i < TrailElements; i++ ) {
 			previousTrail[i].transform.position = previewTrail[i].transform.position;

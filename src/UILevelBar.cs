@@ -18,7 +18,7 @@ public class UILevelBar : MonoBehaviour
             return;
             
             float p = (float)points /
-               (float)LevelingSystem.Instance.pointsToNextLevel;
+               LevelingSystem.Instance.pointsToNextLevel;
             p = Mathf.Clamp01(p);
         levelFillBar.SetSize( originalLevelBarWidth * p, originalLevelBarHeight );
 		levelLabel.Text = LevelingSystem.Instance.currentLevel.ToString();

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Levels played through the host from the start, as a player does: jobs 6 to 13 of DESIGN.md,
-/// then the rules they rest on (score and medals, tries, shot strength, achievements, path preview).
+/// Levels played through the host from the start, as a player does, then the rules they rest on
+/// (score and medals, tries, shot strength, achievements, path preview).
 /// </summary>
 public class PlayTests
 {
